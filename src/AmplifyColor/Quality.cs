@@ -1,0 +1,9 @@
+using UnityEngine;
+namespace AmplifyColor
+{
+    public enum Quality
+    {
+        Mobile,
+        Standard
+    }
+}

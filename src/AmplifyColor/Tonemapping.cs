@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace AmplifyColor
+{
+    public enum Tonemapping
+    {
+        Disabled,
+        Photographic,
+        FilmicHable,
+        FilmicACES
+    }
+}

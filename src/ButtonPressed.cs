@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using SA.Common.Debugging;
+
+public delegate void ButtonPressed(GameObject button);
+public delegate void ButtonDown(GameObject button);
+public delegate void ButtonUp(GameObject button);
+
+public enum Buttons
+{
+	UpButton_InGameInterface,
+	DownButton_InGameInterface,
+	LeftButton_InGameInterface,
+	RightButton_InGameInterface,
+    JumpButton_InGameInterface,
+    SpecialButton_InGameInterface
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public delegate void InterfaceWasLoaded(InterfacesName screen);
+
+public enum InterfacesName
+{
+	TitleScreen,
+	LevelSelect,
+    Upgrade,
+	InGameInterface,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PrefabSize : MonoBehaviour {
+
+    public int length ;
+
+}
