@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using SA.Common.Debugging;
 
 public delegate void ButtonPressed(GameObject button);
 public delegate void ButtonDown(GameObject button);
