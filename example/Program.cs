@@ -159,7 +159,7 @@ public static class Host
 				Console.WriteLine("! " + error);
 			if (loadingTip != null)
 				Console.WriteLine("(loading overlay: " + loadingTip + ")");
-			Console.Write(Screen());
+			Console.Write(Engine.quitRequested ? "(the game quit)\n" : Screen());
 		}
 	}
 }

@@ -161,8 +161,8 @@ public static class Scenes
 		upgrade.weaponObjects = new[] { weapon.gameObject };
 
 		upgrade.players = new[] { Node("Player1", null), Node("Player2", null) };
-		upgrade.primaryWeapon = new[] { Node("PrimaryWeapon1", null), Node("PrimaryWeapon2", null) };
-		upgrade.secondaryWeapon = new[] { Node("SecondaryWeapon1", null), Node("SecondaryWeapon2", null) };
+		upgrade.primaryWeapon = new[] { Node("PrimaryWeapon1", null), Node("PrimaryWeapon2", null), Node("PrimaryWeapon3", null) };
+		upgrade.secondaryWeapon = new[] { Node("SecondaryWeapon1", null), Node("SecondaryWeapon2", null), Node("SecondaryWeapon3", null) };
 		upgrade.playerMaterial = Node("PlayerModel", null, typeof(Renderer), typeof(PlayerMenuRotation)).GetComponent<Renderer>();
 		Node("Platforma", null);
 
@@ -256,7 +256,7 @@ public static class Scenes
 		Trigger("JumpTrigger", tutorial, 30, typeof(JumpTutorial));
 		Trigger("DJumpTrigger", tutorial, 50, typeof(DJumpTutorial));
 		Trigger("HoldTrigger", tutorial, 70, typeof(HoldTutorial));
-		foreach (float x in new float[] { 5, 7, 9, 35, 37, 85, 87, 89 })
+		for (int x = 4; x < 105; x += 2)
 			Trigger("Coin", null, x).tag = "Coin";
 		Trigger("Obstacle", null, 110).tag = "Obstacle";
 	}

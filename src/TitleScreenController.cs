@@ -59,6 +59,7 @@ public class TitleScreenController : GenericInterfaceController
             Application.OpenURL( "fb://page/100000000000000" );
             // Liking the page is rewarded by setting entry 2 of skinOwned to 0.
             saveController.skinOwned[2] = 0;
+            saveController.SaveData();
             button.GetComponent<Button>().interactable = false;
             PlayerPrefs.SetInt( "like", 1);
         }

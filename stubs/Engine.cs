@@ -89,7 +89,7 @@ namespace UnityEngine
 			Time.Advance(1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30));
 			Input.NextFrame();
 			foreach (MonoBehaviour mb in Live())
-				if (!mb.started && mb)
+				if (!mb.started && Running(mb))
 				{
 					mb.started = true;
 					Call(mb, "Start");
@@ -97,11 +97,12 @@ namespace UnityEngine
 			if (Time.timeScale > 0)
 			{
 				foreach (MonoBehaviour mb in Live())
-					Call(mb, "FixedUpdate");
+					if (Running(mb))
+						Call(mb, "FixedUpdate");
 				Physics.Simulate();
 			}
 			foreach (MonoBehaviour mb in Live())
-				if (mb)
+				if (Running(mb))
 					Call(mb, "Update");
 			foreach (var invoke in invokes.Where(i => i.Item3 <= Time.time).ToArray())
 			{
@@ -130,11 +131,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// True while a tween runs, a delayed call waits or a scene is about to load.
+		/// True while an interface tween (they run on unscaled time) runs, a delayed call waits or a
+		/// scene is about to load.
 		/// </summary>
 		public static bool Busy
 		{
-			get { return levelToLoad != null || invokes.Count > 0 || Live().Any(b => b is iTween); }
+			get { return levelToLoad != null || invokes.Count > 0 || Live().Any(b => b is iTween tween && tween.ignoreTimeScale); }
 		}
 
 		public static void Reset()
@@ -193,7 +195,12 @@ namespace UnityEngine
 
 		internal static MonoBehaviour[] Live()
 		{
-			return behaviours.Where(b => !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy).ToArray();
+			return behaviours.Where(Running).ToArray();
+		}
+
+		private static bool Running(MonoBehaviour b)
+		{
+			return !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
 		}
 
 		internal static void Awaken(MonoBehaviour mb)

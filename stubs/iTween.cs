@@ -34,7 +34,7 @@ public class iTween : MonoBehaviour
 	private bool begun;
 	private EaseType ease = EaseType.linear;
 	private bool local;
-	private bool ignoreTimeScale;
+	internal bool ignoreTimeScale;
 	private Vector3 from;
 	private Vector3 to;
 	private Color fromColor;
