@@ -61,5 +61,35 @@ public class ButtonsController : MonoBehaviour {
 	
 	private float gestureDist;
 	private float gestureTime;
+
+	/// <summary>
+	/// A touch that moves more than minSwipeDist within maxSwipeTime is a swipe, left or right by
+	/// where it ends.
+	/// </summary>
+	void Update()
+	{
+		if (Input.touchCount == 0)
+			return;
+		Touch touch = Input.GetTouch(0);
+		if (touch.phase == TouchPhase.Began)
+		{
+			isSwipe = true;
+			fingerStartTime = Time.time;
+			fingerStartPos = touch.position;
+		}
+		else if (touch.phase == TouchPhase.Ended && isSwipe)
+		{
+			isSwipe = false;
+			gestureTime = Time.time - fingerStartTime;
+			gestureDist = (touch.position - fingerStartPos).magnitude;
+			if (gestureTime < maxSwipeTime && gestureDist > minSwipeDist)
+			{
+				if (touch.position.x < fingerStartPos.x)
+					TriggerSwipeLeftEvent();
+				else
+					TriggerSwipeRightEvent();
+			}
+		}
+	}
 	#endregion
 }

@@ -56,6 +56,10 @@ public class LevelSelectController : GenericInterfaceController
         // Panels sit 292 units apart; stage 3 shifts the holder to x = -584 so its panel is in
         // view.
         levelsHolder.transform.localPosition = new Vector3( - moveMultiplier * 292, levelsHolder.transform.localPosition.y, levelsHolder.transform.localPosition.z);
+        UpdateTexts();
+        UpdateTotalXP();
+        GameController.current.GetButtonsController().onSwipeLeft  += ShowNextLevel;
+        GameController.current.GetButtonsController().onSwipeRight += ShowPreviousLevel;
 
         // Until the tutorial flag is 1, children 4 and 5 of this screen stay disabled.
         if ( PlayerPrefs.GetInt( "tutorial" ) != 1 )
@@ -89,6 +93,50 @@ public class LevelSelectController : GenericInterfaceController
     private void UpdateTotalXP()
     {
         totalXP.text = saveController.money.ToString();
+    }
+
+    private void ShowNextLevel()
+    {
+        MoveToLevel( 1 );
+    }
+
+    private void ShowPreviousLevel()
+    {
+        MoveToLevel( -1 );
+    }
+
+    /// <summary>
+    /// Slides the holder one panel over, grows the panel coming in and shrinks the one going out;
+    /// no move starts while one runs, nor past the first or last stage.
+    /// </summary>
+    private void MoveToLevel( int direction )
+    {
+        if ( inSwipe || moveMultiplier + direction < 0 || moveMultiplier + direction >= levelsHolder.transform.childCount )
+            return;
+        inSwipe             = true;
+        levelToDecrease     = levelsHolder.transform.GetChild( moveMultiplier ) as RectTransform;
+        levelToDecrease.GetComponent<Button>().interactable = false;
+        moveMultiplier      += direction;
+        localCurrentLevel   += direction;
+        levelToIncrease     = levelsHolder.transform.GetChild( moveMultiplier ) as RectTransform;
+
+        Vector3 position    = levelsHolder.transform.localPosition;
+        tweenControler.MakeTween( MoveTween.MoveTo, levelsHolder, - moveMultiplier * 292, position.y, position.z, timeForTween, iTween.EaseType.easeOutCubic, true, "SwipeDone", gameObject );
+        tweenControler.ValueTo( levelToIncrease.sizeDelta, levelToDecrease.sizeDelta, timeForTween, "IncreaseSize", gameObject );
+        tweenControler.ValueTo( levelToDecrease.sizeDelta, levelToIncrease.sizeDelta, timeForTween, "DecreaseSize", gameObject );
+        UpdateTexts();
+    }
+
+    private void SwipeDone()
+    {
+        inSwipe = false;
+    }
+
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+        GameController.current.GetButtonsController().onSwipeLeft  -= ShowNextLevel;
+        GameController.current.GetButtonsController().onSwipeRight -= ShowPreviousLevel;
     }
 
     private void IncreaseSize( Vector2 value )

@@ -18,6 +18,8 @@ namespace UnityEngine
 			this.y = y;
 		}
 
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
 
