@@ -156,6 +156,8 @@ public class LevelSelectController : GenericInterfaceController
             // The price is cleared before UpdateTexts so that it hides the unlock holder and
             // enables the stage button.
             saveController.levelsUnlockPrice[localCurrentLevel] = 0;
+            // levelsUnlock starts with stage 1 at index 0; the newWorlds count below reads it.
+            saveController.levelsUnlock[localCurrentLevel - 1] = 0;
             UpdateTotalXP();
             UpdateTexts();
             saveController.SaveData();

@@ -91,6 +91,7 @@ public class PlayerController : MonoBehaviour
 			}
 		}
 
+		verticalSpeed -= gravity * Time.fixedDeltaTime;
 		if (input.special && specialPowerLeft > 0)
 		{
 			specialPowerLeft -= Time.fixedDeltaTime;
@@ -100,8 +101,6 @@ public class PlayerController : MonoBehaviour
 			if (specialPowerLeft <= 0 && onSpecialButtonActive != null)
 				onSpecialButtonActive(false);
 		}
-		else
-			verticalSpeed -= gravity * Time.fixedDeltaTime;
 
 		// Back on the ground the jumps are given back.
 		if (transform.position.y <= groundY && verticalSpeed < 0)

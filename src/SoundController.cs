@@ -255,8 +255,9 @@ public class SoundController : MonoBehaviour
 				loopAudioSource = soundHolder.AddComponent<AudioSource>() as AudioSource;
 			}
 
-			// Starts at 0 so Update's FadeInSound can ramp it up to musicVolume.
-			if(!stopAllSounds)
+			// Starts at 0 so Update's FadeInSound can ramp it up to musicVolume; a playing loop
+			// keeps its volume to fade out from.
+			if(!stopAllSounds && !loopAudioSource.isPlaying)
 			{
 				loopAudioSource.volume = 0;
 			}

@@ -139,6 +139,7 @@ public class JobTests
 		save.specialPowerUpgrade = 9;
 		Play.Do("tap BuySpecialUpgradeButton");
 		Assert.Equal(10, save.specialPowerUpgrade);
+		Assert.Equal(10, PlayerPrefs.GetInt("specialPowerUpgrade"));
 		Assert.Equal(3000, save.money);
 		Assert.Null(Play.Find("BuySpecialUpgradeButton"));
 	}

@@ -39,6 +39,25 @@ static class Play
 		return printed.ToString();
 	}
 
+	/// <summary>
+	/// What the action wrote to standard error, where Debug writes.
+	/// </summary>
+	public static string Logged(Action action)
+	{
+		TextWriter console = Console.Error;
+		StringWriter logged = new StringWriter();
+		Console.SetError(logged);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetError(console);
+		}
+		return logged.ToString();
+	}
+
 	public static void ToStage(bool tutorialDone = true)
 	{
 		if (tutorialDone)
