@@ -10,6 +10,9 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
+	/// <summary>
+	/// Builds the title scene afresh, with PlayerPrefs read from prefsFile; Settle runs it.
+	/// </summary>
 	public static void Start(bool deleteData = false, string prefsFile = null)
 	{
 		PlayerPrefs.filePath = null;
@@ -18,11 +21,10 @@ public static class Host
 		Scenes.deleteData = deleteData;
 		Scenes.Register();
 		Engine.LoadScene("TitleScreen");
-		Settle();
 	}
 
 	/// <summary>
-	/// Runs the queued touches' frames, then frames until no tween, delayed call or scene load is left.
+	/// Runs the queued touches' frames, then frames while the engine is busy with a transition.
 	/// </summary>
 	public static void Settle()
 	{
@@ -48,7 +50,8 @@ public static class Host
 
 	public static void Wait(float seconds)
 	{
-		for (int i = 0; i < Math.Round(seconds * 30); i++)
+		float end = Time.unscaledTime + seconds - 0.001f;
+		while (Time.unscaledTime < end)
 			Frame();
 	}
 
@@ -150,6 +153,7 @@ public static class Host
 	public static void Main(string[] args)
 	{
 		Start(args.Contains("--delete-data"), "playerprefs.txt");
+		Settle();
 		Console.Write(Screen());
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")

@@ -12,8 +12,7 @@ namespace UnityEngine
 		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
-		FreezePositionZ = 8,
-		FreezePosition = 14
+		FreezePositionZ = 8
 	}
 
 	public class Rigidbody : Component

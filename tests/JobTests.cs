@@ -16,12 +16,7 @@ public class JobTests
 	{
 		string prefs = Play.TempFile();
 		File.WriteAllText(prefs, "i\tmoney\t321\n");
-		PlayerPrefs.filePath = null;
-		Engine.Reset();
-		PlayerPrefs.filePath = prefs;
-		Scenes.deleteData = false;
-		Scenes.Register();
-		Engine.LoadScene("TitleScreen");
+		Host.Start(false, prefs);
 		AudioSource music = Play.Find("SoundHolder").GetComponent<AudioSource>();
 		Assert.Equal(0, music.volume);
 		Assert.False(Play.Taps("PlayButton_TitleScreen"));

@@ -12,6 +12,7 @@ static class Play
 	public static void Start(string prefsFile = null, bool deleteData = false)
 	{
 		Host.Start(deleteData, prefsFile);
+		Host.Settle();
 	}
 
 	public static void Do(params string[] commands)
