@@ -238,9 +238,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Calls the most derived method of that name, whatever its visibility; false when there is none.
+		/// Calls the most derived method of that name, whatever its visibility, if there is one.
 		/// </summary>
-		internal static bool Call(MonoBehaviour mb, string name, object arg = null)
+		internal static void Call(MonoBehaviour mb, string name, object arg = null)
 		{
 			string key = mb.GetType().FullName + "." + name;
 			if (!methods.TryGetValue(key, out MethodInfo[] found))
@@ -254,7 +254,7 @@ namespace UnityEngine
 			}
 			MethodInfo method = arg != null && found[1] != null ? found[1] : found[0] ?? found[1];
 			if (method == null)
-				return false;
+				return;
 			try
 			{
 				method.Invoke(mb, method.GetParameters().Length == 0 ? null : new[] { arg });
@@ -263,7 +263,6 @@ namespace UnityEngine
 			{
 				Debug.LogException(e.InnerException);
 			}
-			return true;
 		}
 
 		internal static void Step(Coroutine co)
