@@ -454,14 +454,14 @@ public class SoundController : MonoBehaviour
     }
 
 	/// <summary>
-	/// Undoes MuteAllSounds only; the loop returns at volume 0 and is raised by the next volume
-	/// change.
+	/// Undoes MuteAllSounds only; the loop returns to musicVolume in the next Update.
 	/// </summary>
 	public void ResumeAllSounds()
 	{
 		if(stopAllSounds)
 		{
 			stopAllSounds = false;
+			volumeChanged = true;
 			loopAudioSource.Play();
 
 			fxAudioSource.volume = fxVolume;
@@ -545,10 +545,16 @@ public class SoundController : MonoBehaviour
 		targetAudioSource.volume = 0;
 		targetAudioSource.Play();
 		float volume = 1;
-		while( targetAudioSource.volume < volume)
+		// Steps once a frame in unscaled time, so the fade also runs while the game is paused.
+		System.Collections.IEnumerator Fade()
 		{
-			targetAudioSource.volume += UnityEngine.Time.deltaTime/fadeTime;
+			while( targetAudioSource.volume < volume)
+			{
+				targetAudioSource.volume += UnityEngine.Time.unscaledDeltaTime/fadeTime;
+				yield return null;
+			}
 		}
+		StartCoroutine(Fade());
 	}
 
 	public void StopFxSounds()

@@ -25,9 +25,9 @@ public class TweenController : MonoBehaviour
 		hash.Add("ignoretimescale", true);
 		hash.Add("easetype", easeType);
 		hash.Add("oncomplete", OnCompleteMethod);
-		// The completion callback is sent to this component, so OnCompleteMethod must be a method
+		// The completion callback is sent to this object, so OnCompleteMethod must be a method
 		// on TweenController.
-		hash.Add("oncompletetarget", this);
+		hash.Add("oncompletetarget", gameObject);
 		hash.Add("name", name);
 
 		switch(tweenType)
@@ -61,7 +61,7 @@ public class TweenController : MonoBehaviour
 		hash.Add("name", customTweenName);
 		hash.Add("easetype", easeType);
 		hash.Add("oncomplete", OnCompleteMethod);
-		hash.Add("oncompletetarget", this);
+		hash.Add("oncompletetarget", gameObject);
 
 		switch(tweenType)
 		{
@@ -82,7 +82,7 @@ public class TweenController : MonoBehaviour
 	
 	/// <summary>
 	/// The same x/y/z values mean position, scale or rotation depending on tweenType;
-	/// onCompleteTarget falls back to this component.
+	/// onCompleteTarget falls back to this object.
 	/// </summary>
 	public void MakeTween( MoveTween tweenType, GameObject objToTween, float customX = 1f, float customY = 1f, float customZ = 1f, float customTime = 1f, iTween.EaseType easeType = iTween.EaseType.linear, bool isLocal = false,  string OnCompleteMethod = "OnCompleteTween", GameObject onCompleteTarget = null, float customTweenDelay = 0f, string customTweenName = "")
 	{
@@ -99,7 +99,7 @@ public class TweenController : MonoBehaviour
 		hash.Add("oncomplete", OnCompleteMethod);
 		if(onCompleteTarget == null)
 		{
-			hash.Add("oncompletetarget", this);
+			hash.Add("oncompletetarget", gameObject);
 		}
 		else
 		{

@@ -110,11 +110,20 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1f;
+		private float level = 1f;
 		public AudioClip clip;
 		public bool loop;
 		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
+
+		/// <summary>
+		/// Kept between 0 and 1, as the engine keeps it.
+		/// </summary>
+		public float volume
+		{
+			get { return level; }
+			set { level = Mathf.Clamp01(value); }
+		}
 
 		public void Play()
 		{

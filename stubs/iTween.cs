@@ -95,8 +95,8 @@ public class iTween : MonoBehaviour
 			Destroy(this);
 			if (args.ContainsKey("oncomplete"))
 			{
-				object target = args["oncompletetarget"];
-				GameObject receiver = target as GameObject ?? (target as Component)?.gameObject ?? gameObject;
+				// The completion target is a GameObject; without one, the tweened object takes the call.
+				GameObject receiver = args.ContainsKey("oncompletetarget") ? (GameObject)args["oncompletetarget"] : gameObject;
 				receiver.SendMessage((string)args["oncomplete"]);
 			}
 		}

@@ -78,6 +78,16 @@ public class CallTests
 		sound.ResumeAllSounds();
 		Assert.True(loop.isPlaying);
 		Assert.Equal(1, fx.volume);
+		Engine.Frame();
+		Assert.Equal(0.7f, loop.volume, 3);
+
+		sound.FadeInSoundEffect(fx, 0.5f);
+		Assert.True(fx.volume < 0.1f);
+		Time.timeScale = 0;
+		Play.Do("wait 0.25");
+		Assert.InRange(fx.volume, 0.3f, 0.7f);
+		Play.Do("wait 0.5");
+		Assert.Equal(1, fx.volume);
 	}
 
 	[Fact]
@@ -93,6 +103,7 @@ public class CallTests
 		tween.ValueTo(Vector2.zero, new Vector2(100, 50), 0.5f, "OnSize", box);
 		tween.MakeTween(new Color(1, 0, 0), ColorTween.ColorTo, tinted.gameObject, 0.5f, "linear", "OnCompleteTween");
 		tween.MakeTween(FadeTween.FadeTo, faded.gameObject, 0.25f, 0.5f);
+		tween.MakeTween(MoveTween.ScaleTo, faded.gameObject, 2, 2, 2, 0.5f);
 		Engine.Frame();
 		Assert.False(box.GetComponent<Receiver>().done);
 
@@ -102,7 +113,7 @@ public class CallTests
 		Assert.Equal(new Vector2(100, 50), box.GetComponent<Receiver>().size);
 		Assert.Equal(0, tinted.color.g);
 		Assert.Equal(0.25f, faded.color.a, 3);
-		Assert.Equal(2, logged.Split("Tween Complete").Length - 1);
+		Assert.Equal(3, logged.Split("Tween Complete").Length - 1);
 	}
 
 	[Fact]
