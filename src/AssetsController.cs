@@ -195,9 +195,10 @@ public class AssetsController : MonoBehaviour {
 		if(loadInterface){
 			loadInterface = false;
 			BeginLoadingInterfaceProcess();
-			// When continueTransition is set, BeginLoadingInterfaceProcess also subscribes
-			// LoadingInterfaceComplete, so both handlers run on slide-out.
-			loadingAnimation.onNegativeTransitionDone += LoadingLevelComplete;
+			// With continueTransition set, BeginLoadingInterfaceProcess has already subscribed
+			// LoadingInterfaceComplete, which ends the load on slide-out.
+			if(!continueTransition)
+				loadingAnimation.onNegativeTransitionDone += LoadingLevelComplete;
 		}else{
 			loadingAnimation.ContinueInterfaceTransition();
 			loadingAnimation.onNegativeTransitionDone += LoadingLevelComplete;

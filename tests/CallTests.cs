@@ -122,7 +122,8 @@ public class CallTests
 		Play.Start();
 		AssetsController assets = GameController.current.GetAssetsController();
 		InterfacesName announced = InterfacesName.TitleScreen;
-		assets.onInterfaceWasLoaded += screen => announced = screen;
+		int announcements = 0;
+		assets.onInterfaceWasLoaded += screen => { announced = screen; announcements++; };
 		assets.LoadNewInterface(InterfacesName.LevelSelect, Play.Find("TitleScreen"));
 		Host.Settle();
 		Assert.Null(Play.Find("TitleScreen"));
@@ -135,5 +136,6 @@ public class CallTests
 		Assert.Null(Play.Find("LevelSelect"));
 		Assert.NotNull(Play.Find("InGameInterface").GetComponent<InGameController>());
 		Assert.Equal(InterfacesName.InGameInterface, announced);
+		Assert.Equal(2, announcements);
 	}
 }
