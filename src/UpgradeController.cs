@@ -68,6 +68,8 @@ public class UpgradeController : GenericInterfaceController
 
 		UpdateTotalXP ();
 		UpdateUpgradePanels ();
+		// The screen opens on the equipped skin, so UpdateSkins keeps it equipped.
+		selectedSkin = saveController.currentSkin;
 		UpdateSkins ();
 		buySkinButton.SetActive (false);
 		// currentSkin is 1-based, so skin 1 uses playerSkins[0].
@@ -245,6 +247,8 @@ public class UpgradeController : GenericInterfaceController
 		//Locked skin
 		if (saveController.skinOwned [selectedSkin] != 0) {
 			if (selectedSkin == 2) {
+				// The like button unlocks this skin for free, so BuySkin only equips it.
+				buySkin = false;
 				likeButton.SetActive (true);
 				buySkinButton.SetActive (false);
 			} else {
@@ -425,8 +429,8 @@ public class UpgradeController : GenericInterfaceController
 
 		if (button.name == "likeButton") {
 			Application.OpenURL ("https://www.facebook.com/examplegamepage");
-			// Completes the unlock for skin 2. buySkin was set only if this skin was routed
-			// through the purchase branch.
+			// Liking the page unlocks skin 2, which BuySkin then equips.
+			saveController.skinOwned [2] = 0;
 			BuySkin ();
 			likeButton.SetActive (false);
 		}

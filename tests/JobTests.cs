@@ -160,11 +160,14 @@ public class JobTests
 		Assert.Equal("Skin3", Play.Find("PlayerModel").GetComponent<Renderer>().material.name);
 		Assert.Contains("beautifull", Singleton<UM_GameServiceManager>.Instance.unlockedAchievements);
 		Assert.Null(Play.Find("CharLock"));
+		Play.Do("tap BackButton_Upgrade", "tap PlayButton_TitleScreen");
+		Assert.Equal(3, save.currentSkin);
 
 		Play.Do("tap Skin1");
 		Assert.Equal(1, save.currentSkin);
 		Play.Do("tap Skin2", "tap likeButton");
 		Assert.Equal(2, save.currentSkin);
+		Assert.Equal(0, save.skinOwned[2]);
 		Assert.Null(Play.Find("likeButton"));
 
 		save.skinOwned[4] = save.skinOwned[5] = 0;
