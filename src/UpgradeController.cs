@@ -508,8 +508,8 @@ public class UpgradeController : GenericInterfaceController
 	}
 
 	/// <summary>
-	/// Weapon browsing stops at either end without wrapping. Reaching the last index hides the
-	/// right arrow, and any other move re-shows the opposite arrow.
+	/// Weapon browsing stops at either end without wrapping. Every move re-shows the opposite
+	/// arrow, and reaching an end also hides the arrow pointing past it.
 	/// </summary>
 	void MoveRightPrimaryWeapon ()
 	{
@@ -518,6 +518,7 @@ public class UpgradeController : GenericInterfaceController
 
 			if (currentPrimaryWeapon == primaryWeapon.Length - 1) {
 				rightArrowPrimaryWeapon.SetActive (false);
+				leftArrowPrimaryWeapon.SetActive (true);
 			} else {
 				leftArrowPrimaryWeapon.SetActive (true);
 
@@ -541,6 +542,7 @@ public class UpgradeController : GenericInterfaceController
 			
 			if (currentPrimaryWeapon == 0) {
 				leftArrowPrimaryWeapon.SetActive (false);
+				rightArrowPrimaryWeapon.SetActive (true);
 			} else {
 				rightArrowPrimaryWeapon.SetActive (true);
 				
@@ -563,6 +565,7 @@ public class UpgradeController : GenericInterfaceController
 			
 			if (currentSecondaryWeapon == secondaryWeapon.Length - 1) {
 				rightArrowSecondaryWeapon.SetActive (false);
+				leftArrowSecondaryWeapon.SetActive (true);
 			} else {
 				leftArrowSecondaryWeapon.SetActive (true);
 				
@@ -586,6 +589,7 @@ public class UpgradeController : GenericInterfaceController
 			
 			if (currentSecondaryWeapon == 0) {
 				leftArrowSecondaryWeapon.SetActive (false);
+				rightArrowSecondaryWeapon.SetActive (true);
 			} else {
 				rightArrowSecondaryWeapon.SetActive (true);
 				

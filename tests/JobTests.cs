@@ -182,15 +182,25 @@ public class JobTests
 	public void ShopTabsAndArrowsSwitchWhatIsShownAndADragSpinsTheModel()
 	{
 		Play.Start();
-		Play.Do("tap PlayButton_TitleScreen", "tap WeaponButton_Upgrade");
+		Play.Do("tap PlayButton_TitleScreen");
+		// With two weapons, each move reaches an end and shows the arrow back.
+		UpgradeController upgrade = Play.Find("Upgrade").GetComponent<UpgradeController>();
+		upgrade.primaryWeapon = new[] { upgrade.primaryWeapon[0], upgrade.primaryWeapon[1] };
+		upgrade.secondaryWeapon = new[] { upgrade.secondaryWeapon[0], upgrade.secondaryWeapon[1] };
+		Play.Do("tap WeaponButton_Upgrade");
 		Assert.Null(Play.Find("ArmorTab"));
 		Assert.Null(Play.Find("LeftArrow_PrimaryWeapon"));
 		Play.Do("tap RightArrow_PrimaryWeapon");
 		Assert.NotNull(Play.Find("PrimaryWeapon2"));
 		Assert.Null(Play.Find("PrimaryWeapon1"));
 		Assert.NotNull(Play.Find("LeftArrow_PrimaryWeapon"));
-		Play.Do("tap RightArrow_SecondaryWeapon", "tap RightArrow_SecondaryWeapon");
-		Assert.NotNull(Play.Find("SecondaryWeapon3"));
+		Assert.Null(Play.Find("RightArrow_PrimaryWeapon"));
+		Play.Do("tap LeftArrow_PrimaryWeapon");
+		Assert.NotNull(Play.Find("RightArrow_PrimaryWeapon"));
+		Assert.Null(Play.Find("LeftArrow_PrimaryWeapon"));
+		Play.Do("tap RightArrow_SecondaryWeapon");
+		Assert.NotNull(Play.Find("SecondaryWeapon2"));
+		Assert.NotNull(Play.Find("LeftArrow_SecondaryWeapon"));
 		Assert.Null(Play.Find("RightArrow_SecondaryWeapon"));
 
 		Play.Do("tap ArmorsButton_Upgrade", "tap ArrowRight_Armor");
