@@ -43,13 +43,13 @@ public class ButtonTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 	
 	public void OnPointerEnter (PointerEventData data)
 	{
-		if (!pressedButton) {
+		if (!pressedButton && buttonsController != null) {
 			buttonsController.TriggerButtonPressed (gameObject);
 		}
 	}
 	public void OnPointerExit (PointerEventData data)
 	{
-		if (!pressedButton) {
+		if (!pressedButton && buttonsController != null) {
 			buttonsController.TriggerButtonUp (gameObject);
 		}
 	}

@@ -55,7 +55,7 @@ public class CameraPerspectiveZom : MonoBehaviour
             }
             else
             {
-                heightTimer -= 1.0f;
+                heightTimer -= Time.deltaTime;
                 if (heightTimer < 0)
                 {
                     zoomTimer = 0;
@@ -80,7 +80,7 @@ public class CameraPerspectiveZom : MonoBehaviour
             if (min > maxJumpZoom)
                 min = maxJumpZoom;
 
-            fovClamped = Mathf.Clamp(16, max, min);
+            fovClamped = Mathf.Clamp(16, min, max);
 
             if (zoomInFurthur)
             {

@@ -432,8 +432,9 @@ public class SoundController : MonoBehaviour
     {
         try
         {
-            loopAudioSource.volume = 0;
-            if (loopAudioSource.isPlaying == true)
+            if (loopAudioSource != null)
+                loopAudioSource.volume = 0;
+            if (loopAudioSource != null && loopAudioSource.isPlaying == true)
             {
                 loopAudioSource.Stop();
                 loopAudioSource.clip = null;
