@@ -433,11 +433,13 @@ public class SoundController : MonoBehaviour
         try
         {
             if (loopAudioSource != null)
-                loopAudioSource.volume = 0;
-            if (loopAudioSource != null && loopAudioSource.isPlaying == true)
             {
-                loopAudioSource.Stop();
-                loopAudioSource.clip = null;
+                loopAudioSource.volume = 0;
+                if (loopAudioSource.isPlaying == true)
+                {
+                    loopAudioSource.Stop();
+                    loopAudioSource.clip = null;
+                }
             }
 
             fxAudioSource.volume = 0;
