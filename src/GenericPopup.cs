@@ -32,7 +32,7 @@ public abstract class GenericPopup : MonoBehaviour {
 		
 		rectTransform = transform as RectTransform;
 		canvas = GameController.current.GetCanvas().transform as RectTransform;
-		rectTransform.localScale = new Vector3(1,1,1);
+		rectTransform.localScale = Vector3.one;
 		SetPositionOfPopup();
 		// Matches the canvas size so the popup covers the screen below.
 		SetSize( new Vector2(canvas.rect.width, canvas.rect.height) );

@@ -79,7 +79,7 @@ public class LevelSelectController : GenericInterfaceController
         // An unlock price of 0 marks the stage as unlocked.
         if ( saveController.levelsUnlockPrice[localCurrentLevel] != 0)
         {
-            Text levelUnlockText        = unlockLevelHolder.transform.Find("UnlockLevButton").transform.Find("PriceText").GetComponent<Text>();
+            Text levelUnlockText        = unlockLevelHolder.transform.Find("UnlockLevButton").Find("PriceText").GetComponent<Text>();
             unlockLevelHolder.SetActive( true );
             levelUnlockText.text        = saveController.levelsUnlockPrice[localCurrentLevel].ToString();
             levelsHolder.transform.GetChild( moveMultiplier ).GetComponent<Button>().interactable = false;

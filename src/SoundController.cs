@@ -252,7 +252,7 @@ public class SoundController : MonoBehaviour
 
 			if(loopAudioSource == null)
 			{
-				loopAudioSource = soundHolder.AddComponent<AudioSource>() as AudioSource;
+				loopAudioSource = soundHolder.AddComponent<AudioSource>();
 			}
 
 			// Starts at 0 so Update's FadeInSound can ramp it up to musicVolume; a playing loop
@@ -297,7 +297,7 @@ public class SoundController : MonoBehaviour
 		soundName = LoadSoundByName(sound, "Sounds");	
 		if(specialAudioSource == null)
 		{
-			specialAudioSource = soundHolder.AddComponent<AudioSource>() as AudioSource;
+			specialAudioSource = soundHolder.AddComponent<AudioSource>();
 		}
 
 		if(!stopAllSounds)
@@ -316,7 +316,7 @@ public class SoundController : MonoBehaviour
 		soundName = LoadSoundByName(sound, "Sounds");	
 		if(specialPowerAudioSource == null)
 		{
-			specialPowerAudioSource = soundHolder.AddComponent<AudioSource>() as AudioSource;
+			specialPowerAudioSource = soundHolder.AddComponent<AudioSource>();
 		}
 		
 		if(!stopAllSounds)
@@ -355,7 +355,7 @@ public class SoundController : MonoBehaviour
 			{
 				if(fxAudioSource == null)
 				{
-					fxAudioSource = soundHolder.AddComponent<AudioSource>() as AudioSource;
+					fxAudioSource = soundHolder.AddComponent<AudioSource>();
 				}
 
 				if(!stopAllSounds)
@@ -553,7 +553,7 @@ public class SoundController : MonoBehaviour
 		{
 			while( targetAudioSource.volume < volume)
 			{
-				targetAudioSource.volume += UnityEngine.Time.unscaledDeltaTime/fadeTime;
+				targetAudioSource.volume += Time.unscaledDeltaTime/fadeTime;
 				yield return null;
 			}
 		}

@@ -135,7 +135,7 @@ public class UpgradeController : GenericInterfaceController
 	/// </summary>
 	void UpdateUpgradePanels ()
 	{
-		Transform slotsHolder = jumpPowerPanel.Find ("SlotsHolder").transform;
+		Transform slotsHolder = jumpPowerPanel.Find ("SlotsHolder");
 		GameObject buyButton = jumpPowerPanel.Find ("BuyJumpUpgradeButton").gameObject;
 		Text priceText = buyButton.transform.Find ("PriceText").GetComponent<Text> ();
 		// Guarded so a maxed upgrade never reads a price beyond the last level.
@@ -155,7 +155,7 @@ public class UpgradeController : GenericInterfaceController
 		}
 
 
-		slotsHolder = doubleJumpPowerPanel.Find ("SlotsHolder").transform;
+		slotsHolder = doubleJumpPowerPanel.Find ("SlotsHolder");
 		buyButton = doubleJumpPowerPanel.Find ("BuyDoubleJumpUpgradeButton").gameObject;
 		priceText = buyButton.transform.Find ("PriceText").GetComponent<Text> ();
 
@@ -175,7 +175,7 @@ public class UpgradeController : GenericInterfaceController
 			buyButton.SetActive (false);
 		}
 
-		slotsHolder = specialPowerPanel.Find ("SlotsHolder").transform;
+		slotsHolder = specialPowerPanel.Find ("SlotsHolder");
 		buyButton = specialPowerPanel.Find ("BuySpecialUpgradeButton").gameObject;
 		priceText = buyButton.transform.Find ("PriceText").GetComponent<Text> ();
 
@@ -254,7 +254,7 @@ public class UpgradeController : GenericInterfaceController
 			} else {
 				buySkinButton.SetActive (true);
 				buySkinButton.transform.Find ("Buy").gameObject.SetActive (true);
-				buySkinButton.transform.Find ("Buy").transform.Find ("PriceText").GetComponent<Text> ().text = saveController.skinPrice [selectedSkin].ToString ();
+				buySkinButton.transform.Find ("Buy").Find ("PriceText").GetComponent<Text> ().text = saveController.skinPrice [selectedSkin].ToString ();
 				likeButton.SetActive (false);
 				// BuySkin reads this flag to decide between charging the price and only equipping.
 				buySkin = true;

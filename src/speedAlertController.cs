@@ -8,7 +8,7 @@ public class speedAlertController : MonoBehaviour {
 
 	// Use this for initialization
 	void OnEnable () {
-		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(0f, 0f, 0f), "time", 1, "easetype", iTween.EaseType.easeOutSine, "islocal", true));
+		iTween.MoveTo(gameObject, iTween.Hash("position", Vector3.zero, "time", 1, "easetype", iTween.EaseType.easeOutSine, "islocal", true));
 		StartCoroutine(GoBack());
 	}
 	
