@@ -17,13 +17,13 @@ public class DestroyersController : MonoBehaviour
 
 	void Awake()
 	{
-		StartCoroutine(Instantiate());
+		StartCoroutine(FindCamera());
 	}
 
 	/// <summary>
 	/// Polls each frame until an object named "Camera" exists; FixedUpdate does nothing until then.
 	/// </summary>
-	private IEnumerator Instantiate()
+	private IEnumerator FindCamera()
 	{
 		cameraPos = GameObject.Find("Camera");
 		while(cameraPos == null)

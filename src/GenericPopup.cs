@@ -92,8 +92,7 @@ public abstract class GenericPopup : MonoBehaviour {
 			GameObject vignette     = transform.Find("Vignette").gameObject;
 			vignette.GetComponent<UnityEngine.UI.Image>().CrossFadeAlpha(0,timeForTween,false);
 			GetComponent<UnityEngine.UI.Image>().CrossFadeAlpha(0,timeForTween,false);
-			var someObject = transform.GetChild(1).gameObject;
-			tween.MakeTween(MoveTween.MoveTo, someObject, 1, canvas.rect.height, 0, timeForTween, iTween.EaseType.easeInCubic , true, "DestroyPopup", gameObject, 0,  string.Empty);
+			tween.MakeTween(MoveTween.MoveTo, transform.GetChild(1).gameObject, 1, canvas.rect.height, 0, timeForTween, iTween.EaseType.easeInCubic , true, "DestroyPopup", gameObject, 0,  string.Empty);
 		}else
 			tween.MakeTween(MoveTween.MoveTo, rectTransform.gameObject, 0, canvas.rect.height, 0, timeForTween, iTween.EaseType.easeInCubic , true, "DestroyPopup", gameObject, 0,  string.Empty);
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class HoldTutorial : MonoBehaviour {
-    PlayerInputController pic;
+    PlayerInputController playerInputController;
     public GameObject holdTutorialPanel;
     [SerializeField]
     bool triggered;
@@ -11,7 +11,7 @@ public class HoldTutorial : MonoBehaviour {
     // Use this for initialization
     void Awake () {
         holdTutorialPanel = GameObject.Find("HoldTutorialPanel");
-        pic = GameObject.Find("Player").GetComponent<PlayerInputController>();
+        playerInputController = GameObject.Find("Player").GetComponent<PlayerInputController>();
 	}
 
 
@@ -39,7 +39,7 @@ public class HoldTutorial : MonoBehaviour {
 
 		if(triggered)
 		{
-			if(pic.GetInput().special)
+			if(playerInputController.GetInput().special)
 			{
 				Time.timeScale = 1;
 				triggered = false;

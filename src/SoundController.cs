@@ -32,7 +32,7 @@ public class SoundController : MonoBehaviour
 	private bool fadeOutLoop = false;
 	private bool fadeIn = false;
 
-	UnityEngine.Object soundName;
+	UnityEngine.Object loadedSound;
 
 	private bool fadeOutComplete;
 	private bool startNewLoop;
@@ -248,7 +248,7 @@ public class SoundController : MonoBehaviour
 	{
 		try
 		{
-			soundName = LoadSoundByName(sound, "Sounds");	
+			loadedSound = LoadSoundByName(sound, "Sounds");	
 
 			if(loopAudioSource == null)
 			{
@@ -284,7 +284,7 @@ public class SoundController : MonoBehaviour
 		}
 		catch
 		{
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + loadedSound.name);
 		}
 		
 	}
@@ -294,7 +294,7 @@ public class SoundController : MonoBehaviour
 	/// </summary>
 	public void AddSpecialSound(GameObject soundHolder, string sound)
 	{
-		soundName = LoadSoundByName(sound, "Sounds");	
+		loadedSound = LoadSoundByName(sound, "Sounds");	
 		if(specialAudioSource == null)
 		{
 			specialAudioSource = soundHolder.AddComponent<AudioSource>();
@@ -305,7 +305,7 @@ public class SoundController : MonoBehaviour
 			specialAudioSource.volume = 0;
 		}
 
-		specialAudioSource.clip = (AudioClip)soundName;
+		specialAudioSource.clip = (AudioClip)loadedSound;
 		specialAudioSource.loop = true;
 		specialAudioSource.playOnAwake = true;
 		specialAudioSource.Play();
@@ -313,7 +313,7 @@ public class SoundController : MonoBehaviour
 
 	public void AddSpecialPowerSound(GameObject soundHolder, string sound)
 	{
-		soundName = LoadSoundByName(sound, "Sounds");	
+		loadedSound = LoadSoundByName(sound, "Sounds");	
 		if(specialPowerAudioSource == null)
 		{
 			specialPowerAudioSource = soundHolder.AddComponent<AudioSource>();
@@ -324,7 +324,7 @@ public class SoundController : MonoBehaviour
 			specialPowerAudioSource.volume = 0;
 		}
 
-		specialPowerAudioSource.clip = (AudioClip)soundName;
+		specialPowerAudioSource.clip = (AudioClip)loadedSound;
 		specialPowerAudioSource.loop = true;
 		specialPowerAudioSource.playOnAwake = true;
 		specialPowerAudioSource.Play();
@@ -387,7 +387,7 @@ public class SoundController : MonoBehaviour
 
 	private void StartLoopSound(bool loop = true)
 	{
-		loopAudioSource.clip = (AudioClip)soundName;
+		loopAudioSource.clip = (AudioClip)loadedSound;
 		loopAudioSource.loop = loop;
 		loopAudioSource.playOnAwake = true;
 		loopAudioSource.Play();

@@ -318,17 +318,17 @@ public class UpgradeController : GenericInterfaceController
 	/// <summary>
 	/// The parameter is passed straight to SetActive: true shows the objects, false hides them.
 	/// </summary>
-	void ActivateDeactivateWeaponObjects (bool hide)
+	void ActivateDeactivateWeaponObjects (bool show)
 	{
 		for (int i = 0; i < weaponObjects.Length; i++) {
-			weaponObjects [i].SetActive (hide);
+			weaponObjects [i].SetActive (show);
 		}
 	}
 
-	void ActivateDeactivateArmorObjects (bool hide)
+	void ActivateDeactivateArmorObjects (bool show)
 	{
 		for (int i = 0; i < armorObjects.Length; i++) {
-			armorObjects [i].SetActive (hide);
+			armorObjects [i].SetActive (show);
 		}
 	}
 
