@@ -7,9 +7,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of the plan, through the example program's scenes and typed commands.
+/// The game played through the example program's scenes and typed commands, one test for each
+/// thing it does.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	[Fact]
 	public void LaunchSetsUpServicesLoadsProgressFadesMusicInAndTakesTapsOnceAnnounced()
